@@ -172,12 +172,12 @@ namespace CefSharp.OffScreen
 
         private bool OnCertificateError(string url, SslPolicyErrors errors)
         {
-            var certificate = new CertificateError { CertStatus = errors.HasFlag(SslPolicyErrors.RemoteCertificateNameMismatch) ? CertStatus.CommonNameInvalid : 0 };
+            var certificate = new CertificateDecision { CertStatus = errors.HasFlag(SslPolicyErrors.RemoteCertificateNameMismatch) ? CertStatus.CommonNameInvalid : 0 };
             certificate.CertStatus |= errors.HasFlag(SslPolicyErrors.RemoteCertificateChainErrors) ? CertStatus.AuthorityInvalid : 0;
             return RequestHandler?.OnCertificateError(this, null, CefErrorCode.Failed, url, certificate, certificate) == true && certificate.Task.Result;
         }
 
-        private class CertificateError : TaskCompletionSource<bool>, ISslInfo, IRequestCallback
+        private class CertificateDecision : TaskCompletionSource<bool>, ISslInfo, IRequestCallback
         {
             public CertStatus CertStatus { get; set; }
 
