@@ -43,7 +43,7 @@ namespace Lantedor.Platform.WebBrowser
             var context = new NewRequestContext { Address = newAddress };
             RequestStarted?.Invoke(this, context);
             var response = new LoadUrlAsyncResponse { ErrorCode = CefErrorCode.Aborted };
-            if (NewAcceptNewRequestFilterAsyncCallback == null || !await NewAcceptNewRequestFilterAsyncCallback(context))
+            if ((NewAcceptNewRequestFilterAsyncCallback == null || !await NewAcceptNewRequestFilterAsyncCallback(context)) && !token.IsCancellationRequested)
             {
                 using (token.Register(browser.Stop))
                 {

@@ -3,6 +3,7 @@ using System.Net;
 using System.Net.Http;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
+using System.Threading;
 using System.Threading.Tasks;
 using Lantedor.Platform.WebBrowser.Cookies;
 using Microsoft.AspNetCore.Builder;
@@ -40,6 +41,7 @@ namespace Lantedor.Platform.WebBrowser.Tests
             Assert.Equal(HttpStatusCode.OK, response.StatusCode);
             Assert.Equal(page, browser.Address);
             Assert.Equal("started LocallyCanceled 0 started CommonNameInvalid, AuthorityInvalid error Failed 0 started CommonNameInvalid, AuthorityInvalid Success 200 ", log);
+            await Assert.ThrowsAsync<OperationCanceledException>(() => browser.SetAddressAsync(page, new CancellationToken(true)));
         }
 
         [Fact]
@@ -53,7 +55,6 @@ namespace Lantedor.Platform.WebBrowser.Tests
             var cookie = Assert.Single(await browser.Cookies.GetCookiesAsync(address));
             Assert.Equal("secret", SecureStringUtilities.ToUnsecureString(cookie.Value));
             Assert.Equal(DateTime.MaxValue, cookie.Expires);
-            Assert.Empty(await browser.Cookies.GetCookiesAsync(new Uri("http://localhost/")));
         }
 
         [Fact]

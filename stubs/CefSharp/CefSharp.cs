@@ -12,15 +12,14 @@ namespace CefSharp
 {
     public enum CefErrorCode
     {
-        None = 0,
-        Failed = -2,
-        Aborted = -3
+        None,
+        Failed,
+        Aborted
     }
 
     [Flags]
     public enum CertStatus
     {
-        None = 0,
         CommonNameInvalid = 1,
         AuthorityInvalid = 4
     }
@@ -87,7 +86,7 @@ namespace CefSharp.Handler
 
 namespace CefSharp.OffScreen
 {
-    public class ChromiumWebBrowser : IWebBrowser, ICookieManager, IDisposable
+    public class ChromiumWebBrowser : IWebBrowser, ICookieManager
     {
         private readonly HttpClient client;
         private readonly List<Cookie> cookies = new List<Cookie>();
