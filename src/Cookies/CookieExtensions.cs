@@ -12,7 +12,7 @@ namespace Lantedor.Platform.WebBrowser.Cookies
                        Domain = cookie.Domain,
                        Value = SecureStringUtilities.ToUnsecureString(cookie.Value),
                        Path = cookie.Path,
-                       Expires = cookie.Expires == DateTime.MaxValue ? null : (DateTime?)cookie.Expires,
+                       Expires = cookie.Expires == DateTime.MaxValue ? null : cookie.Expires,
                        Secure = cookie.Secure,
                        Creation = cookie.CreationTime,
                        HttpOnly = cookie.HttpOnly,
